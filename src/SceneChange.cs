@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+
+
+public class SceneChange : MonoBehaviour
+{
+    /// <summary>
+    /// sceneNum is the scene's build index.
+    /// </summary>
+    public void SceneChangeFunktion(int sceneNum)
+    {
+        SceneManager.LoadScene(sceneNum);
+    }
+
+    public void QuitGame()
+    {
+        // Does nothing inside the editor.
+        Application.Quit();
+    }
+}
