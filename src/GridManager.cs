@@ -129,7 +129,7 @@ public class GridManager : MonoBehaviour
     void ChangeSpecialTile(Vector2Int position, TiledSO tiled, Crops cropsSO, GameObject cropPrefab, TileState tileState)    //changes a specific Tile to any type of tile
     {
         gridSystem.ChangeTile(position, tiled, tileState);
-        var cropsck = gridSystem.SpawnItem(position, cropsSO, cropPrefab);
+        gridSystem.SpawnItem(position, cropsSO, cropPrefab);
     }
 
     /// <summary>
