@@ -104,7 +104,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        public bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         public Transform transform;
         internal List<Component> components = new List<Component>();
 
