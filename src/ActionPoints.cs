@@ -28,7 +28,7 @@ public class ActionPoints : MonoBehaviour
 
     public bool hasPoints(int amount)
     {
-        if(currentPoints > amount)
+        if(currentPoints >= amount)
         {
             currentPoints -= amount;
             pointsText.text = currentPoints.ToString();

@@ -135,7 +135,7 @@ public class GridSystem : MonoBehaviour
     public void RemoveItem(Vector2Int position)
     {
         if (layout[position.x, position.y] == TileState.Occupied || layout[position.x, position.y] == TileState.Tilled_WetDirt) return;
-        if (itemGrid[position] == null) return;
+        if (!itemGrid.ContainsKey(position) || itemGrid[position] == null) return;
         GameObject objectToDelete = itemGrid[position];
         CropInstance cropInstance = objectToDelete.GetComponent<CropInstance>();
         if (cropInstance == null || !cropInstance.farmAble) return;
@@ -199,14 +199,14 @@ public class GridSystem : MonoBehaviour
         {
             CropInstance cropInstance = item.GetComponent<CropInstance>();
 
-            if (GetCurrentTileState(cropInstance.thisPosition) == TileState.Tilled_WetDirt)
+            if (cropInstance != null && GetCurrentTileState(cropInstance.thisPosition) == TileState.Tilled_WetDirt)
             {
                 var maxGrowth = cropInstance.crops.growthSprites.Length - 1;
-                // plantedTime indexes growthSprites, so it stops at Length - 1. A crop with 4
-                // sprites stops at stage 3.
+                // Growth stops once plantedTime reaches Length - 1, but a doubled step can pass it
+                // (2 to 4 with 4 sprites), so the sprite shown stops at the last one.
                 if (cropInstance.plantedTime >= maxGrowth) continue;
                 cropInstance.TimePassed(doubleSpeed);
-                cropInstance.GetComponent<SpriteRenderer>().sprite = cropInstance.crops.growthSprites[cropInstance.plantedTime];
+                cropInstance.GetComponent<SpriteRenderer>().sprite = cropInstance.crops.growthSprites[Mathf.Min(cropInstance.plantedTime, maxGrowth)];
             }
 
             BuildingInstance buildingInstance = item.GetComponent<BuildingInstance>();

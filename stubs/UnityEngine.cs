@@ -351,8 +351,10 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+        // min is tested first, so with min above max the result is min or max, never an error.
+        public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Abs(int value) => Math.Abs(value);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
     }
 
