@@ -19,14 +19,20 @@ public class DayTests : Play
     {
         Load(2);
         GridSystem grid = Find<GridSystem>();
-        // The first mission delivered, the game runs until day 11.
-        Find<ShopScript>().AddHarvestedAmount(Wheat, 4);
+        // With both missions delivered, the game runs into the next spring.
+        ShopScript shop = Find<ShopScript>();
+        shop.AddHarvestedAmount(Wheat, 4);
         Do("click Deliver", "click Tools", "click Hoe", "tap 1 1", "tap 2 2");
         var loops = new System.Collections.Generic.Dictionary<string, string> { ["sun"] = "birds", ["wind"] = "wind", ["rain"] = "rain" };
         bool rained = false;
-        for (int day = 2; day <= 11; day++)
+        for (int day = 2; day <= 13; day++)
         {
             Night();
+            if (day == 2)
+            {
+                shop.AddHarvestedAmount(Find<CropsManager>().crops[1], 5);
+                Do("click Deliver");
+            }
             string[] weather = Text("Weather").Split(", ");
             string season = new[] { "Spring", "Summer", "Autumn", "Winter" }[(day - 1) / 3 % 4];
             Assert.Equal(season, weather[0]);
