@@ -29,9 +29,10 @@ namespace UnityEngine.Events
             foreach (UnityAction call in calls)
             {
                 object target = call.Target;
-                if (target != null && !map.TryGetValue(target, out target) && target is not Object)
-                    target = Object.Remap(typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(call.Target, null), map);
-                copy.calls.Add(target == null ? call : (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, call.Method));
+                if (target is Object) target = map.GetValueOrDefault(target, target);
+                else if (target != null)
+                    target = Object.Remap(typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null), map);
+                copy.calls.Add(target == call.Target ? call : (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, call.Method));
             }
             return copy;
         }
