@@ -80,8 +80,9 @@ public static class Program
             case "hold":
                 var (name, value) = keys.TryGetValue(Arg(1).ToUpperInvariant(), out var key) ? key : throw new CommandException("no key " + Arg(1));
                 InputAction action = Action(name);
+                float seconds = words[0] == "hold" ? Number(2) : 0;
                 action.Press(value);
-                if (words[0] == "press") PlayerLoop.Frame(); else PlayerLoop.Run(Number(2));
+                if (words[0] == "press") PlayerLoop.Frame(); else PlayerLoop.Run(seconds);
                 action.Release();
                 break;
             case "scroll":
@@ -91,9 +92,9 @@ public static class Program
                 break;
             case "wait": PlayerLoop.Run(Number(1)); break;
             case "load":
-                if (int.TryParse(Arg(1), out int index)) SceneManager.LoadScene(index);
-                else if (SceneManager.buildList.Any(s => s.name == Arg(1))) SceneManager.LoadScene(Arg(1));
-                else throw new CommandException("no scene " + Arg(1));
+                int index = int.TryParse(Arg(1), out int number) ? number : SceneManager.buildList.FindIndex(s => s.name == Arg(1));
+                if (index < 0 || index >= SceneManager.buildList.Count) throw new CommandException("no scene " + Arg(1));
+                SceneManager.LoadScene(index);
                 break;
             case "look": return Look();
             default: throw new CommandException("unknown command: " + string.Join(" ", words));
