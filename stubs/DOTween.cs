@@ -18,12 +18,12 @@ namespace DG.Tweening
         int loops = 1;
         Ease ease;
         Action onComplete;
-        public object id;
 
         public Tween SetEase(Ease ease) { this.ease = ease; return this; }
         // -1 loops for ever.
         public Tween SetLoops(int loops, LoopType loopType) { this.loops = loops; return this; }
-        public Tween SetId(object id) { this.id = id; return this; }
+        // Nothing here looks tweens up by id.
+        public Tween SetId(object id) => this;
         public Tween OnComplete(Action action) { onComplete = action; return this; }
 
         internal void Step(float deltaTime)

@@ -30,9 +30,9 @@ namespace UnityEngine
             time += deltaTime;
             foreach (Component c in toStart.ToList())
             {
-                if (c.Gone) toStart.Remove(c);
-                if (c.Gone || !c.gameObject.activeInHierarchy) continue;
+                if (!c.Gone && !c.gameObject.activeInHierarchy) continue;
                 toStart.Remove(c);
+                if (c.Gone) continue;
                 c.started = true;
                 c.Message("Start");
             }
