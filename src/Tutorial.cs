@@ -15,6 +15,7 @@ public class Tutorial : MonoBehaviour
     public bool waterPlant;
     public bool harvestedPlant;
     public bool clickbuilding;
+    private int lineCount;
 
 
     private void Start()
@@ -23,13 +24,16 @@ public class Tutorial : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the click sound on every letter, so longer lines make more clicks.
+    /// Plays the click sound on every letter, so longer lines make more clicks. A newer line stops
+    /// this one.
     /// </summary>
     IEnumerator TypeLine(string line)
     {
+        int thisLine = ++lineCount;
         talkingText.text = "";
         foreach (char letter in line.ToCharArray())
         {
+            if (thisLine != lineCount) yield break;
             talkingText.text += letter;
             AudioManager.instance.PlaySound(AudioManager.instance.clickSound);
             yield return new WaitForSeconds(0.025f);
@@ -37,7 +41,7 @@ public class Tutorial : MonoBehaviour
     }
     /// <summary>
     /// Lines are started without waiting for typing to finish; each fixed wait has to outlast the
-    /// typing or a new line restarts the text mid-line.
+    /// typing or a new line cuts the old one off mid-line.
     /// </summary>
     IEnumerator StartTutorial()
     {

@@ -74,6 +74,11 @@ public class DayTests : Play
         Assert.Equal("To move around the field, press W, A, S, D.", Text("Tutorial"));
         Do("press D", "wait 1");
         Assert.StartsWith("Look at the top", Text("Tutorial"));
+
+        // Moved during the welcome: the next line starts at once and the cut-off one stops typing.
+        Load(2);
+        Do("wait 1", "press D", "wait 14");
+        Assert.Equal("Look at the top of your screen, that's your Seed Bag. You'll need those to start your journey", Text("Tutorial"));
     }
 
     [Fact]
