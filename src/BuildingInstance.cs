@@ -36,13 +36,14 @@ public class BuildingInstance : MonoBehaviour
         bakerySO = bakery;
         timer = bakery.bakingTime;
         isCooking = true;
-        // Loops forever until stopped by its id.
+        // Loops until FinishCooking kills this transform's tweens.
         transform.DOShakePosition(0.5f, 0.05f, 10, 90, false, true).SetLoops(-1, LoopType.Yoyo).SetId("CookingShake");
     }
 
     private void FinishCooking()
     {
         isCooking = false;
+        transform.DOKill();
         GridManager.instance.shopscript.AddCookedGood(bakerySO, 1);
 
         Debug.Log("Finished cooking: " + bakerySO.buildingName);

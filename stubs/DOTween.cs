@@ -64,6 +64,9 @@ namespace DG.Tweening
             return Add(target, duration, t => target.localScale = from + (Vector3.one * endValue - from) * t);
         }
 
+        // Stops every tween on the target where it stands; returns how many.
+        public static int DOKill(this Transform target) => PlayerLoop.tweens.RemoveAll(t => t.target == target);
+
         // Swings the scale by punch and back, settling at the start.
         public static Tween DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {

@@ -121,5 +121,9 @@ public class FarmTests : Play
         Assert.Equal(("Day: 3", "20"), (Text("Day"), Text("Coins")));
         Night();
         Assert.Equal("45", Text("Coins"));
+        // The shake stops with the batch.
+        Vector3 shaken = Find<BuildingInstance>().transform.localPosition;
+        Do("wait 0.3");
+        Assert.Equal(shaken, Find<BuildingInstance>().transform.localPosition);
     }
 }
