@@ -141,7 +141,9 @@ public class GridSystem : MonoBehaviour
         if (cropInstance == null || !cropInstance.farmAble) return;
 
         // The yield (2, or 1 with halfHarvest), the Destroy and the itemGrid removal wait for the
-        // one-second shrink, so the cell stays taken until then.
+        // one-second shrink, so the cell stays taken until then; farmAble is cleared at once so a
+        // second click in that second is refused.
+        cropInstance.farmAble = false;
         cropInstance.transform.DOScale(0, 1).SetEase(Ease.OutBack).OnComplete(() => {
             Debug.Log("Harvested: " + objectToDelete);
             GridManager.instance.shopscript.AddHarvestedAmount(cropInstance.crops, halfHarvest ? 1 : 2);
@@ -187,6 +189,7 @@ public class GridSystem : MonoBehaviour
         if (itemGrid[position] == null) return;
         Destroy(itemGrid[position]);
         itemGrid.Remove(position);
+        ChangeTile(position, GridManager.instance.tilesSO[0], TileState.Tilled_Grass);
     }
 
     /// <summary>

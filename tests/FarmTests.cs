@@ -103,6 +103,8 @@ public class FarmTests : Play
         Assert.True(Shown("WindmillMenu"));
         Do("tap 1 1");
         Assert.False(Shown("WindmillMenu"));
+        Find<GridSystem>().RemoveBuilding(new Vector2Int(4, 4));
+        Assert.Equal(TileState.Tilled_Grass, Tile(4, 4));
     }
 
     [Fact]
