@@ -34,13 +34,15 @@ public class AudioManager : MonoBehaviour
     public AudioClip openUI;
 
     /// <summary>
-    /// A second copy destroys its object but still takes over the instance, so the newest copy
-    /// wins.
+    /// A second copy destroys its object and leaves the instance to the first.
     /// </summary>
     void Awake()
     {
         if (instance != null)
+        {
             Destroy(gameObject);
+            return;
+        }
         instance = this;
     }
 
