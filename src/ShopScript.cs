@@ -69,10 +69,10 @@ public class ShopScript : MonoBehaviour
         if (int.TryParse(item.input.text, out inputAmount) && inputAmount > 0)
         {
             // For example 4 seeds at price 5 cost 20 coins.
-            int finalPrice = inputAmount * item.price;
+            long finalPrice = (long)inputAmount * item.price;
             if (finalPrice <= coins)
             {
-                coins -= finalPrice;
+                coins -= (int)finalPrice;
                 item.amount += inputAmount;
                 item.amountText.text = item.amount.ToString();
                 coinsText.text = coins.ToString();
@@ -148,7 +148,7 @@ public class ShopScript : MonoBehaviour
 
         if (int.TryParse(item.input.text, out int inputAmount) && inputAmount > 0)
         {
-            int finalPrice = inputAmount * item.price;
+            long finalPrice = (long)inputAmount * item.price;
             item.finalPriceText.text = "$" + finalPrice.ToString();
         }
         else
@@ -167,7 +167,7 @@ public class ShopScript : MonoBehaviour
 
         if (int.TryParse(item.inputSell.text, out int inputAmountSell) && inputAmountSell > 0)
         {
-            int finalPrice = inputAmountSell * item.worth;
+            long finalPrice = (long)inputAmountSell * item.worth;
             item.finalPriceTextSell.text = "$" + finalPrice.ToString();
         }
         else
