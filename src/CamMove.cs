@@ -43,7 +43,7 @@ public class CamMove : MonoBehaviour
         _playerInput.actions["SunTzu"].started += ctx => maoZedong.SetActive(true);
         _playerInput.actions["SunTzu"].started += ctx => shanghaiStockExchange.SetActive(true);
         // Unsubscribes itself, so the tutorial flag is set only on the first press.
-        _playerInput.actions["SunTzu"].started += SetSpokenWithTheSupremePresidentOfChina;
+        _playerInput.actions["SunTzu"].started += SetPressedE;
         // SetMove removes itself after the first release of Move.
         _playerInput.actions["Move"].canceled += SetMove;
     }
@@ -54,10 +54,10 @@ public class CamMove : MonoBehaviour
         _playerInput.actions["Move"].canceled -= SetMove;
     }
 
-    private void SetSpokenWithTheSupremePresidentOfChina(InputAction.CallbackContext context)
+    private void SetPressedE(InputAction.CallbackContext context)
     {
         _tutorial.pressedE = true;
-        _playerInput.actions["SunTzu"].started -= SetSpokenWithTheSupremePresidentOfChina;
+        _playerInput.actions["SunTzu"].started -= SetPressedE;
     }
 
     void FixedUpdate()
