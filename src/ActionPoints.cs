@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Points are spent through hasPoints, which deducts them only when it returns true.
+/// Points are spent through TrySpendPoints, which deducts them only when it returns true.
 /// </summary>
 public class ActionPoints : MonoBehaviour
 {
@@ -26,7 +26,7 @@ public class ActionPoints : MonoBehaviour
         pointsText.text = currentPoints.ToString();
     }
 
-    public bool hasPoints(int amount)
+    public bool TrySpendPoints(int amount)
     {
         if(currentPoints >= amount)
         {
