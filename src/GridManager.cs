@@ -53,11 +53,11 @@ public class GridManager : MonoBehaviour
            buildingInstance.CloseUI();
         }
 
-        TileState key = gridSystem.GetCurrentTileState(position);
+        TileState tileState = gridSystem.GetCurrentTileState(position);
         if (playerToolBar.activeToolType == ToolType.Hoe)
         {
             // TrySpendPoints sits after the state check, so invalid tiles are never checked for points.
-            if (key == TileState.Tilled_Grass && _actionPoints.TrySpendPoints(hoeCost))                        //hoe to change the soil and grass to dry dirt
+            if (tileState == TileState.Tilled_Grass && _actionPoints.TrySpendPoints(hoeCost))                        //hoe to change the soil and grass to dry dirt
             {
                 AudioManager.instance.PlaySound(AudioManager.instance.hoeSound);
                 gridSystem.ChangeTile(position, tilesSO[1], TileState.Tilled_DryDirt);
@@ -70,7 +70,7 @@ public class GridManager : MonoBehaviour
         }
         else if (playerToolBar.activeToolType == ToolType.Water)
         {
-            if (key == TileState.Tilled_DryDirt && _actionPoints.TrySpendPoints(waterCost))                    //water the dry dirt
+            if (tileState == TileState.Tilled_DryDirt && _actionPoints.TrySpendPoints(waterCost))                    //water the dry dirt
             {
                 AudioManager.instance.PlaySound(AudioManager.instance.waterSound);
                 gridSystem.ChangeTile(position, tilesSO[2], TileState.Tilled_WetDirt);
@@ -78,7 +78,7 @@ public class GridManager : MonoBehaviour
         }
         else if (playerToolBar.activeToolType == ToolType.Seed)
         {
-            if ((key == TileState.Tilled_DryDirt || key == TileState.Tilled_WetDirt) && _actionPoints.TrySpendPoints(plantCost))   //only dry and wetDirt allowed for planting
+            if ((tileState == TileState.Tilled_DryDirt || tileState == TileState.Tilled_WetDirt) && _actionPoints.TrySpendPoints(plantCost))   //only dry and wetDirt allowed for planting
             {
                 AudioManager.instance.PlaySound(AudioManager.instance.plantSound);
                 gridSystem.SpawnItem(position, playerToolBar.seed, crop);
@@ -87,7 +87,7 @@ public class GridManager : MonoBehaviour
         else if (playerToolBar.activeToolType == ToolType.Building)
         {
             // Buildings can go on any tile that is not occupied.
-            if (key != TileState.Occupied && _actionPoints.TrySpendPoints(buildingCost))
+            if (tileState != TileState.Occupied && _actionPoints.TrySpendPoints(buildingCost))
             {
                 gridSystem.SpawnBuilding(position, playerToolBar.building);
             }
