@@ -96,16 +96,16 @@ public class AudioManager : MonoBehaviour
         sfxSource.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
         float randomVolume = UnityEngine.Random.Range(0.8f, 1.2f);
         int soundIndex = UnityEngine.Random.Range(1, 3);
-        AudioClip temp = null;
+        AudioClip robotSound = null;
         switch (soundIndex)
         {
             case 1:
-                temp = robotOneSound;
+                robotSound = robotOneSound;
                 break;
             case 2:
-                temp = robotTwoSound;
+                robotSound = robotTwoSound;
                 break;
         }
-        sfxSource.PlayOneShot(temp, randomVolume);
+        sfxSource.PlayOneShot(robotSound, randomVolume);
     }
 }
