@@ -97,12 +97,9 @@ public class ShopScript : MonoBehaviour
 
         if (int.TryParse(item.inputSell.text, out inputAmountSell) && inputAmountSell > 0)
         {
-            // This is a unit count, not a price; it is compared against stored produce.
-            int finalPrice = inputAmountSell;
-
-            if (finalPrice <= item.amountFood)
+            if (inputAmountSell <= item.amountFood)
             {
-                item.amountFood -= finalPrice;
+                item.amountFood -= inputAmountSell;
                 coins += inputAmountSell * item.worth;
                 item.amountFoodText.text = item.amountFood.ToString();
                 coinsText.text = coins.ToString();
@@ -299,7 +296,7 @@ public class ShopScript : MonoBehaviour
     /// Takes up to the requested amount of produce and returns how much was really taken, from 0 to
     /// the request.
     /// </summary>
-    public int Remove(string itemId, int requiered)
+    public int Remove(string itemId, int required)
     {
         ShopItem item = items.Find(i => i.id == itemId);
         if (item == null)
@@ -308,19 +305,19 @@ public class ShopScript : MonoBehaviour
         }
         else
         {
-            if (requiered <= item.amountFood)
+            if (required <= item.amountFood)
             {
-                item.amountFood -= requiered;
+                item.amountFood -= required;
                 item.amountFoodText.text = item.amountFood.ToString();
-                return requiered;
+                return required;
             }
-            else if (requiered > item.amountFood)
+            else if (required > item.amountFood)
             {
                 // When stock is short, all of it is handed over and storage drops to 0.
-                int temp = item.amountFood;
-                item.amountFood -= temp;
+                int available = item.amountFood;
+                item.amountFood -= available;
                 item.amountFoodText.text = item.amountFood.ToString();
-                return temp;
+                return available;
             }
             else
             {
