@@ -229,13 +229,11 @@ public class GridSystem : MonoBehaviour
     /// </summary>
     public void DryAll()
     {
-        foreach (var item in itemGrid.Keys)
+        foreach (var position in itemGrid.Keys)
         {
-           if (layout[item.x,item.y] == TileState.Tilled_WetDirt)
+           if (layout[position.x,position.y] == TileState.Tilled_WetDirt)
             {
-                GetTileInstance(item);
-                var tiled = GridManager.instance.tilesSO[1]; //DryDirt Sprite
-                ChangeTile(item, tiled, TileState.Tilled_DryDirt);
+                ChangeTile(position, GridManager.instance.tilesSO[1], TileState.Tilled_DryDirt); //DryDirt Sprite
 
             }
         }
@@ -251,8 +249,7 @@ public class GridSystem : MonoBehaviour
             {
                 if (layout[x,y] == TileState.Tilled_DryDirt)
                 {
-                    var tiled = GridManager.instance.tilesSO[2]; //WetDirt Sprite
-                    ChangeTile(new Vector2Int(x,y), tiled, TileState.Tilled_WetDirt);
+                    ChangeTile(new Vector2Int(x,y), GridManager.instance.tilesSO[2], TileState.Tilled_WetDirt); //WetDirt Sprite
                 }
             }
         }
