@@ -42,7 +42,7 @@ public class Mission : MonoBehaviour
 
         currentMissionNumber = mission.missionNumber;
         missionText.text = $"{mission.text} ({mission.amount}/{mission.amountReq}) {mission.reqItemID}";
-        timer.text = $"{mission.timeLeft.ToString()} days";
+        timer.text = $"{mission.timeLeft} days";
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ public class Mission : MonoBehaviour
         if (mission == null) return;
 
         mission.timeLeft--;
-        timer.text = $"{mission.timeLeft.ToString()} days";
+        timer.text = $"{mission.timeLeft} days";
 
         // A mission is judged only when its timer runs out, so delivering early still waits for
         // the next day tick to advance.

@@ -31,7 +31,7 @@ public class Tutorial : MonoBehaviour
     {
         int thisLine = ++lineCount;
         talkingText.text = "";
-        foreach (char letter in line.ToCharArray())
+        foreach (char letter in line)
         {
             if (thisLine != lineCount) yield break;
             talkingText.text += letter;
