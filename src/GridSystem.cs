@@ -255,11 +255,6 @@ public class GridSystem : MonoBehaviour
         }
     }
 
-    private TileInstance GetTileInstance(Vector2Int position)
-    {
-       return tiles[position.x, position.y].GetComponent<TileInstance>();
-    }
-
     /// <summary>
     /// Changes only the logical state. The tile sprite is not touched.
     /// </summary>
